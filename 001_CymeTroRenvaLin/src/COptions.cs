@@ -1,0 +1,6 @@
+namespace CymeTro.RenvaLin
+{
+    public class COptions
+    {
+    }
+}
