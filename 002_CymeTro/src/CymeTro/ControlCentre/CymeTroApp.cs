@@ -313,6 +313,21 @@ namespace CymeTro.ControlCentre
 			
 			return serial_number;
 		}
+		/// <summary>
+		/// Opens a URL or mailto link with the system's handler; a failure is reported in a
+		/// message box.
+		/// </summary>
+		public static void BBOpenLink(string target)
+		{
+			try
+			{
+				System.Diagnostics.Process.Start(target);
+			}
+			catch(Exception exc)
+			{
+				System.Windows.Forms.MessageBox.Show("Could not open " + target + ": " + exc.Message, CymeTroApp.BBApplicationName);
+			}
+		}
 		#endregion
 	}
 }

@@ -69,9 +69,9 @@ namespace CymeTro.ControlCentre
 				// Get formatted serial number
 				formatted_serial_no = GetFormatedSerialNumber(input_serial_number);
 
-				// If formatted serial number is same as input serial number,
+				// If formatted serial number is complete (all 5 chunks) and same as input serial number,
 				// then input serial number is valid
-				if (formatted_serial_no == input_serial_number)
+				if ((formatted_serial_no == input_serial_number) && (formatted_serial_no.Replace("-", "").Length == REG_SERIAL_NUMBER_SIZE))
 				{
 					blnResult = true;
 				}
