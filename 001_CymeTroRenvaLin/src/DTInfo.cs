@@ -34,11 +34,11 @@ namespace CymeTro.RenvaLin
         public static MergeType CurrentMergeType;
         
         /// <summary>
-        /// Signed step added to a list index when a file is moved: +1 for MOVE_UP, -1 for
-        /// MOVE_DOWN.
+        /// Signed step added to a list index when a file is moved: -1 for MOVE_UP, toward the
+        /// top of the list, and +1 for MOVE_DOWN.
         /// </summary>
-        public const int MOVE_UP = 1;
-        public const int MOVE_DOWN = -1;
+        public const int MOVE_UP = -1;
+        public const int MOVE_DOWN = 1;
         
         public const int SELECTION_SELECT_FILES = 10;
         public const int SELECTION_ALL_SELECTED_FILES = 20;
