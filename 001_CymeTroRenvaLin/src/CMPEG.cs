@@ -29,6 +29,7 @@ namespace CymeTro.RenvaLin
             }
             catch (Exception ex)
             {
+                ft.Close();
                 throw ex;
             }
         } //end of BineryMerge
@@ -89,6 +90,7 @@ namespace CymeTro.RenvaLin
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
