@@ -17,7 +17,6 @@ namespace CymeTro.RenvaLin
         public static decimal getNumberOfLinesInTextFile(string filePath)
         {
             decimal lineCount = 0;
-            string testvar = "";
 
             try
             {
@@ -31,7 +30,7 @@ namespace CymeTro.RenvaLin
                         {
                             // Each ReadLine call counts as one line; a final line without a
                             // newline is still counted.
-                            testvar = file.ReadLine();
+                            file.ReadLine();
                             lineCount++;
                         }
                         file.Close();

@@ -40,7 +40,7 @@ namespace CymeTro.RenvaLin
             int iBufferSize = (int)Math.Pow(2.0, 20.0);
             byte[] bufferBytes;
             long iSplitableChunk = 0;
-            long pont = 1;
+            long iChunkNumber = 1;
 
             //uses string sSourceFilePath and FileStream ft
             FileStream fs_input_read = new FileStream(sSourceFilePath, FileMode.Open, FileAccess.Read);
@@ -52,19 +52,19 @@ namespace CymeTro.RenvaLin
                 //------------------
                 iSplitableChunk = (long)Math.Ceiling((double)src_length / iBufferSize);
                 fs_input_read.Seek(0, SeekOrigin.Begin);
-                while (pont <= iSplitableChunk)
+                while (iChunkNumber <= iSplitableChunk)
                 {
                     int bytesRead = 0;
                     int iRealBufferSize = 0;
 
-                    if (pont < iSplitableChunk)
+                    if (iChunkNumber < iSplitableChunk)
                     {//not last chunk...
                         iRealBufferSize = iBufferSize;
                     }
                     else
                     {
                         // The last chunk holds whatever remains after the full-sized chunks.
-                        iRealBufferSize = (int)((long)src_length - (iSplitableChunk - 1) * iBufferSize);
+                        iRealBufferSize = (int)(src_length - (iSplitableChunk - 1) * iBufferSize);
                     }
                     bufferBytes = new byte[iRealBufferSize];
                     int iTotalBytesRead = 0;
@@ -84,7 +84,7 @@ namespace CymeTro.RenvaLin
 
                     ft.Write(bufferBytes, 0, iTotalBytesRead);
                     ft.Flush();
-                    pont = pont + 1;
+                    iChunkNumber = iChunkNumber + 1;
                 }
                 //------------------
             }

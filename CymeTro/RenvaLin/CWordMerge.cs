@@ -29,7 +29,7 @@ namespace CymeTro.RenvaLin
             object missing = System.Type.Missing;
             object pageBreak = Microsoft.Office.Interop.Word.WdBreakType.wdPageBreak;
             object outFile = outputFilename;
-            object template = (object)documentTemplate;
+            object template = documentTemplate;
 
             // Start Word and create a new document.
             _Application word = new ApplicationClass();
@@ -71,22 +71,22 @@ namespace CymeTro.RenvaLin
         /// </summary>
         public static string getWordVersion()
         {
-            string lvar = "";
+            string version = "";
 
             try
             {
                 _Application word = new ApplicationClass();
                 Object missing = System.Type.Missing;
-                lvar = word.Version;
+                version = word.Version;
 
                 word.Quit(ref missing, ref missing, ref missing);
             }
             catch (Exception)
             {
-                lvar = "";
+                version = "";
             }
 
-            return lvar;
+            return version;
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace CymeTro.RenvaLin
         /// </summary>
         public static bool isWordInstalled()
         {
-            bool lvar = false;
+            bool installed = false;
 
             try
             {
@@ -103,14 +103,14 @@ namespace CymeTro.RenvaLin
                 Microsoft.Win32.RegistryKey mySubKey = myRegKey.OpenSubKey("Word.Application");
 
                 if (mySubKey != null)
-                    lvar = true;
+                    installed = true;
             }
             catch (Exception)
             {
-                lvar = false;
+                installed = false;
             }
 
-            return lvar;
+            return installed;
         }
     }
 }

@@ -1,5 +1,3 @@
-using CymeTro.RenvaLin;
-
 namespace CymeTro.RenvaLin
 {
     /// <summary>
